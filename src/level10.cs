@@ -46,13 +46,13 @@ public class level10 : MonoBehaviour
         {
             GameObject.FindWithTag("roll1").SetActive(false);
             // Second cutscene: the camera switches at 2 s and the talks show at 4, 10 and 15 s.
-            // Then notc and ask_question are both scheduled at 20 s.
+            // Then the notice shows at 20 s and the question at 25 s.
             Invoke("controlss", 2);
             Invoke("talk1func", 4);
             Invoke("talk2func", 10);
             Invoke("talk3func", 15);
             Invoke("notc", 20);
-            Invoke("ask_question", 20);
+            Invoke("ask_question", 25);
 
         }
 
