@@ -24,6 +24,13 @@ public class JobTests
         Host.Start(level, character);
     }
 
+    // The level started and its intro over, so the player has control.
+    void PastIntro(int level)
+    {
+        Start(level);
+        Wait(8.5f);
+    }
+
     static void Wait(float seconds) => Host.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
 
     // Walks into the zone, then checks that each object first shows at its time from the trigger.
@@ -162,9 +169,7 @@ public class JobTests
     [Fact]
     public void Level1Story()
     {
-        Start(1);
-        Wait(8.5f);
-        Host.Do("click character0 Move");
+        PastIntro(1);
         Plays("roll", (2, "conversations1"), (6, "conversations2"), (12, "conversations3"), (20, "RollNum"), (27, "notice"), (33, "question"));
         Assert.True(Shown("chair") && !Shown("extrachair") && Shown("cutscene") && !Shown("playscreen"));
         Assert.False(Shown("joystick0") || Shown("joystick1"));
@@ -174,8 +179,7 @@ public class JobTests
     [Fact]
     public void Lavel2Story()
     {
-        Start(2);
-        Wait(8.5f);
+        PastIntro(2);
         Plays("roll", (2, "room_no"), (8, "play"));
         Assert.False(Shown("camera_in_room"));
         Plays("roll1", (2.5f, "notice"), (8, "question"));
@@ -185,8 +189,7 @@ public class JobTests
     [Fact]
     public void Level3Story()
     {
-        Start(3);
-        Wait(8.5f);
+        PastIntro(3);
         Plays("roll", (2.5f, "conversation1"), (8, "conversation2"), (14, "coke_in_canteen"), (19, "coke_hand"));
         Assert.True(Shown("play") && !Shown("coke_in_canteen"));
         Plays("roll1", (2.5f, "notice"), (7, "question"));
@@ -197,8 +200,7 @@ public class JobTests
     [Fact]
     public void Level4Story()
     {
-        Start(4);
-        Wait(8.5f);
+        PastIntro(4);
         Plays("roll", (2.5f, "note"), (6, "play"));
         Assert.False(Shown("note"));
         Plays("roll1", (2.5f, "conversation1"), (7, "notice"), (15, "question"));
@@ -207,8 +209,7 @@ public class JobTests
     [Fact]
     public void Level5Story()
     {
-        Start(5);
-        Wait(8.5f);
+        PastIntro(5);
         Plays("roll", (4, "conversation1"), (10, "conversation2"), (18, "gift_in_player_hand"), (21, "play"));
         Plays("roll1", (6, "talk1"), (13, "talk2"), (19, "talk3"), (26, "talk4"), (32, "gift_in_sitting_girl_hand"), (36, "notice"), (42, "question"));
         Assert.True(Anim("Player").IsPlaying("talk") && !Shown("gift_in_player_hand"));
@@ -217,8 +218,7 @@ public class JobTests
     [Fact]
     public void Level6Story()
     {
-        Start(6);
-        Wait(8.5f);
+        PastIntro(6);
         Plays("roll", (2.5f, "conversation1"), (9, "play"));
         SkinnedMeshRenderer body = GameObject.Find("body_off").GetComponent<SkinnedMeshRenderer>();
         Plays("roll1", (2.5f, "class_camera_room"), (5, "notice"), (10, "question"));
@@ -228,8 +228,7 @@ public class JobTests
     [Fact]
     public void Level10Story()
     {
-        Start(10);
-        Wait(8.5f);
+        PastIntro(10);
         Plays("roll", (2, "conversation1"), (8, "cake_in_canteen"), (16, "cake_in_player_hand"), (20, "play"));
         Plays("roll1", (2, "camera_2"), (4, "talk1"), (10, "cake_on_table_hand"), (15, "talk3"), (20, "noticee"));
         Wait(4.7f);
@@ -238,14 +237,12 @@ public class JobTests
         Assert.True(Shown("question") && !Shown("noticee"));
     }
 
+    // Each level holds its own copy of the answer and permission handlers.
+    public static TheoryData<int> Levels => new TheoryData<int> { 1, 2, 3, 4, 5, 6, 10 };
+    public static TheoryData<int> LevelsWithPermission => new TheoryData<int> { 1, 2, 3, 4, 5, 6 };
+
     [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
-    [InlineData(4)]
-    [InlineData(5)]
-    [InlineData(6)]
-    [InlineData(10)]
+    [MemberData(nameof(Levels))]
     public void AnswersGetOneRetry(int level)
     {
         Start(level);
@@ -265,12 +262,7 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
-    [InlineData(4)]
-    [InlineData(5)]
-    [InlineData(6)]
+    [MemberData(nameof(LevelsWithPermission))]
     public void PermissionAsksOrClears(int level)
     {
         Start(level);
