@@ -22,6 +22,14 @@ public static class Host
     };
     static readonly string[] panels = { "play", "clear", "pause", "failed", "intro", "cutscene" };
 
+    // Once a process: the build's scene names, and the scene building on each load.
+    static Host()
+    {
+        SceneManager.scenesInBuild = Enumerable.Range(0, 11)
+            .Select(i => i == 0 ? "menu" : levels.TryGetValue(i, out Type t) ? t.Name : "").ToArray();
+        SceneManager.sceneLoaded += Build;
+    }
+
     public static void Main(string[] args)
     {
         if (args.Length == 0 || !int.TryParse(args[0], out int level))
@@ -38,10 +46,6 @@ public static class Host
     // The character menu's choice is saved, then the level loads and its first frame runs.
     public static void Start(int level, int character)
     {
-        SceneManager.scenesInBuild = Enumerable.Range(0, 11)
-            .Select(i => i == 0 ? "menu" : levels.TryGetValue(i, out Type t) ? t.Name : "").ToArray();
-        SceneManager.sceneLoaded -= Build;
-        SceneManager.sceneLoaded += Build;
         PlayerPrefs.SetInt("player_select", character);
         SceneManager.LoadScene(level);
         Engine.Frame(FrameTime);
@@ -86,12 +90,12 @@ public static class Host
         gp.students = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
-            gp.CharSelArray[i] = new GameObject("character" + i);
-            gp.CharSelArray[i].transform.parent = player.transform;
-            var model = gp.CharSelArray[i].AddComponent<Animation>();
+            var character = gp.CharSelArray[i] = new GameObject("character" + i);
+            character.transform.parent = player.transform;
+            var model = character.AddComponent<Animation>();
             Clip(model, "walking");
             Clip(model, "idle");
-            gp.CharSelArray[i].AddComponent<CharacterAnimation>().Stepssound = gp.CharSelArray[i].AddComponent<AudioSource>();
+            character.AddComponent<CharacterAnimation>().Stepssound = character.AddComponent<AudioSource>();
             gp.joystickArray[i] = Prop("joystick" + i, true);
             gp.students[i] = Prop("student" + i, true);
         }
