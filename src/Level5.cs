@@ -89,6 +89,7 @@ public class Level5 : MonoBehaviour
         // Only the Camera component was disabled, so FindWithTag still finds its active
         // GameObject.
         GameObject.FindWithTag("MainCamera").GetComponent<Camera>().enabled = true;
+        gp.StopTimer = true;
         gp.onclick_level_canvas_button(0);
     }
     void controlss()

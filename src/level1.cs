@@ -109,7 +109,7 @@ public class level1 : MonoBehaviour
         {
             question.SetActive(false);
             permission_question.SetActive(false);
-            FindObjectOfType<gameplay>().onclick_level_canvas_button(1);
+            FindObjectOfType<gameplay>().Clear();
         }
     }
 

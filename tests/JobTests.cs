@@ -211,6 +211,9 @@ public class JobTests
     {
         PastIntro(5);
         Plays("roll", (4, "conversation1"), (10, "conversation2"), (18, "gift_in_player_hand"), (21, "play"));
+        string held = Gp.timeremains.text;
+        Wait(2);
+        Assert.NotEqual(held, Gp.timeremains.text);
         Plays("roll1", (6, "talk1"), (13, "talk2"), (19, "talk3"), (26, "talk4"), (32, "gift_in_sitting_girl_hand"), (36, "notice"), (42, "question"));
         Assert.True(Anim("Player").IsPlaying("talk") && !Shown("gift_in_player_hand"));
     }
@@ -268,8 +271,11 @@ public class JobTests
         Start(level);
         Host.Do("click Player permissionQuestionFunction 1");
         Assert.True(Shown("question"));
+        PlayerPrefs.SetInt("Lock", 0);
         Host.Do("click Player permissionQuestionFunction 2");
         Assert.True(Shown("clear") && !Shown("question"));
+        Assert.Equal(level, PlayerPrefs.GetInt("Lock"));
+        Assert.Contains("ad: level_complete\n", Output);
     }
 
     [Fact]
