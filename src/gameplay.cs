@@ -46,7 +46,6 @@ public class gameplay : MonoBehaviour
 		canvas_number = 4;
 		Invoke("play_screen_on", 8f);
 		my_Scene = SceneManager.GetActiveScene().buildIndex;
-		AudioSource audio = gameObject.GetComponent<AudioSource>();
 
 		for (int i = 0; i < CharSelArray.Length; i++)
 		{
