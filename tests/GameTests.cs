@@ -6,8 +6,8 @@ using Xunit;
 // The engine's stand-in holds one scene at a time, as Unity does.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, each through the example's scene and commands.
-public class JobTests
+// What the game does, each through the example's scene and commands.
+public class GameTests
 {
     StringWriter output;
 
